@@ -39,19 +39,27 @@ namespace ZALNOVIO.TSRTRPluginH0.Tests
         {
             Exception fehler = null;
             int nSchritt = 0;
+            // eigener Timer für MessageBoxen: Mono ruft einen Timer nicht erneut auf, solange sein Tick läuft
+            System.Windows.Forms.Timer meldungen = new System.Windows.Forms.Timer();
+            meldungen.Interval = 50;
+            meldungen.Tick += delegate
+            {
+                foreach (Form form in new ArrayList(Application.OpenForms))
+                {
+                    if (form.GetType().Name == "MessageBoxForm" && form.DialogResult == DialogResult.None)
+                    {
+                        m_alMeldungen.Add(form.Text + ": " + MessageText(form));
+                        form.DialogResult = m_Antwort;
+                    }
+                }
+            };
             System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
             timer.Interval = 50;
             timer.Tick += delegate
             {
                 Form dialog = null;
-                foreach (Form form in Application.OpenForms)
+                foreach (Form form in new ArrayList(Application.OpenForms))
                 {
-                    if (form.GetType().Name == "MessageBoxForm")
-                    {
-                        m_alMeldungen.Add(form.Text + ": " + MessageText(form));
-                        form.DialogResult = m_Antwort;
-                        return;
-                    }
                     if (form is FormLkUiPlugInDialog && form.Visible)
                     {
                         dialog = form;
@@ -77,6 +85,7 @@ namespace ZALNOVIO.TSRTRPluginH0.Tests
                 timer.Stop();
                 Knopf(dialog, sSchlussknopf).PerformClick();
             };
+            meldungen.Start();
             timer.Start();
             try
             {
@@ -89,6 +98,7 @@ namespace ZALNOVIO.TSRTRPluginH0.Tests
             finally
             {
                 timer.Stop();
+                meldungen.Stop();
                 if (fehler != null)
                 {
                     throw new Exception("Schritt " + nSchritt + " fehlgeschlagen", fehler);
@@ -159,16 +169,26 @@ namespace ZALNOVIO.TSRTRPluginH0.Tests
             return htZeilen;
         }
 
-        public object Wert(string sName)
+        public IDeviceParameter Para(string sName)
         {
             foreach (IDeviceParameter devPara in m_Device.DeviceParameters)
             {
                 if (devPara.Name == sName)
                 {
-                    return devPara.Value;
+                    return devPara;
                 }
             }
             return null;
+        }
+
+        /// <summary>
+        /// Gibt einem Feld den Fokus, setzt den Wert und verlässt es wieder zum Baum.
+        /// </summary>
+        public static void Eingabe(Form dialog, Control ctrl, Action setze)
+        {
+            ctrl.Focus();
+            setze();
+            Baum(dialog).Focus();
         }
 
         public static string Log()
