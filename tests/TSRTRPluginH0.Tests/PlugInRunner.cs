@@ -34,6 +34,7 @@ namespace ZALNOVIO.TSRTRPluginH0.Tests
         public Device m_Device = Device.Load(Path.Combine(Ordner, "Device.xml"));
         public DialogResult m_Antwort = DialogResult.Yes;
         public ArrayList m_alMeldungen = new ArrayList();
+        public string m_sSpeichernUnter;
 
         public void Run(string sSchlussknopf, params Action<Form>[] aSchritte)
         {
@@ -50,6 +51,19 @@ namespace ZALNOVIO.TSRTRPluginH0.Tests
                     {
                         m_alMeldungen.Add(form.Text + ": " + MessageText(form));
                         form.DialogResult = m_Antwort;
+                    }
+                    if (form.GetType().Name == "DialogForm" && form.Visible && m_sSpeichernUnter != null)
+                    {
+                        // Speichern-Dialog: Dateiname eintragen, im nächsten Tick "Speichern" drücken
+                        object oDialog = Feld(form, "owner");
+                        Control name = (Control)Feld(oDialog, "fileNameComboBox");
+                        if (name.Text != m_sSpeichernUnter)
+                        {
+                            name.Text = m_sSpeichernUnter;
+                            continue;
+                        }
+                        m_sSpeichernUnter = null;
+                        ((Button)Feld(oDialog, "openSaveButton")).PerformClick();
                     }
                 }
             };
@@ -109,8 +123,20 @@ namespace ZALNOVIO.TSRTRPluginH0.Tests
         private static string MessageText(Form form)
         {
             // Mono zeichnet den Text der MessageBox selbst; er steht im privaten Feld msgbox_text
-            object oText = form.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(form);
-            return Convert.ToString(oText);
+            return Convert.ToString(Feld(form, "msgbox_text"));
+        }
+
+        public static object Feld(object o, string sName)
+        {
+            System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+            for (Type type = o.GetType(); type != null; type = type.BaseType)
+            {
+                if (type.GetField(sName, flags) != null)
+                {
+                    return type.GetField(sName, flags).GetValue(o);
+                }
+            }
+            return null;
         }
 
         public static T Find<T>(Control parent, string sName) where T : Control
