@@ -132,6 +132,7 @@ namespace ZALNOVIO.TSRTRPluginH0
             m_nHelpFileVerschachtelungstiefe = 3;
             m_sHelpIdentifier = "#id";
             m_sDefaultLCID = "1031";
+            m_sBaseName = System.IO.Path.GetDirectoryName(sTmp) + "\\TSRTRPlugin.dll";
 
             m_fCountDatabase = false;
             m_fCheckDatabase = false;

@@ -77,8 +77,14 @@ namespace ZALNOVIO.TSRTRPluginH0.Tests
         {
             File.WriteAllText(sConf, "<Option><HelpIndex id=\"True\">");
             bool fCreateHelp = true;
-            runner.Run("buttonOK", d => fCreateHelp = PlugInRunner.Knopf(d, "BtnCreateHelp").Visible);
+            string sHilfe = "";
+            runner.Run("buttonOK",
+                d => fCreateHelp = PlugInRunner.Knopf(d, "BtnCreateHelp").Visible,
+                d => PlugInRunner.Waehle(d, "Allgemein"),
+                d => Fokus(d, "Sendezyklus (min)"),
+                d => sHilfe = Hilfe(d));
             Assert.IsFalse(fCreateHelp);
+            StringAssert.StartsWith("Abstand der zyklischen", sHilfe);
             Assert.AreEqual(1, runner.m_alMeldungen.Count);
             StringAssert.StartsWith(sConf + ": ", (string)runner.m_alMeldungen[0]);
         }
