@@ -13,10 +13,7 @@ namespace EIBA.Interop.EtecDOM
 
     public enum EtecParameterAccessRight { etcNoAccess, etcReadAccess, etcReadWriteAccess }
 
-    public struct _RemotableHandle
-    {
-        public int fContext;
-    }
+    public struct _RemotableHandle { }
 
     public interface IDeviceParameterDialog
     {
@@ -26,7 +23,7 @@ namespace EIBA.Interop.EtecDOM
 
     public interface UIParameters : IEnumerable { int Count { get; } }
     public interface RefUIParameters : IEnumerable { int Count { get; } }
-    public interface ICommunicationObjects : IEnumerable { int Count { get; } }
+    public interface ICommunicationObjects { }
     public interface IRefCommunicationObjects : IEnumerable { int Count { get; } }
 
     public interface IDeviceParameters : IEnumerable
@@ -36,7 +33,7 @@ namespace EIBA.Interop.EtecDOM
         object GetObject(string sPath);
     }
 
-    public interface IDeviceCommunicationObjects : IEnumerable
+    public interface IDeviceCommunicationObjects
     {
         int Count { get; }
         object get__Item(object index);
@@ -338,7 +335,8 @@ namespace EIBA.Interop.EtecDOM
             {
                 if (xmlNode.Name == "Parameter")
                 {
-                    device.m_Program.m_TopLevel.Add("", device.LoadParameter((XmlElement)xmlNode, null));
+                    UIParameter uiTop = device.LoadParameter((XmlElement)xmlNode, null);
+                    device.m_Program.m_TopLevel.Add(uiTop.get_Path(null), uiTop);
                 }
             }
 
@@ -389,7 +387,8 @@ namespace EIBA.Interop.EtecDOM
             {
                 if (xmlChild.Name == "Parameter")
                 {
-                    uiPara.m_Dependent.Add("", LoadParameter((XmlElement)xmlChild, uiPara));
+                    UIParameter uiChild = LoadParameter((XmlElement)xmlChild, uiPara);
+                    uiPara.m_Dependent.Add(uiChild.get_Path(null), uiChild);
                 }
             }
             return uiPara;
