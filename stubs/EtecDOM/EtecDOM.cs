@@ -229,10 +229,32 @@ namespace EIBA.Interop.EtecDOM
         public string Name { get { return m_UIParameter.Name; } }
         public IUIParameter Parameter { get { return m_UIParameter; } }
 
+        /// <summary>
+        /// Wie ETS3s Datenbank: ein Wert, den der Typ nicht fassen kann oder der außerhalb von
+        /// Minimum..Maximum liegt, wird mit einer COMException abgewiesen; der alte Wert bleibt.
+        /// </summary>
         public object Value
         {
             get { return m_oValue; }
-            set { m_oValue = ((ParameterTypeClass)m_UIParameter.ParameterType).Convert(value); }
+            set
+            {
+                ParameterTypeClass type = (ParameterTypeClass)m_UIParameter.ParameterType;
+                object oValue;
+                try
+                {
+                    oValue = type.Convert(value);
+                }
+                catch (SystemException e)
+                {
+                    throw new COMException(e.Message, unchecked((int)0x80020005)); // DISP_E_TYPEMISMATCH
+                }
+                if (oValue is int && type.MinimumValue is int && type.MaximumValue is int
+                    && ((int)oValue < (int)type.MinimumValue || (int)oValue > (int)type.MaximumValue))
+                {
+                    throw new COMException("Value out of range: " + oValue, unchecked((int)0x8002000A)); // DISP_E_OVERFLOW
+                }
+                m_oValue = oValue;
+            }
         }
 
         /// <summary>

@@ -256,6 +256,29 @@ namespace ZALNOVIO.TSRTRPluginH0.Tests
         }
 
         [Test]
+        public void InitialisierungMitUngueltigemWertWarntUndBehaeltDenAltenWert()
+        {
+            runner.Para("PlugInInit").Value = 1;
+            File.Move(Datei("TSRTRPlugin_Txt_1031.conf"), Datei("Txt.bak"));
+            File.WriteAllText(Datei("TSRTRPlugin_Txt_1031.conf"),
+                "<RCD_FD><AppRTR_FD_1.0><a path=\"P-114\" value=\"abc\" /><b path=\"P-126\" value=\"Wand\" /></AppRTR_FD_1.0></RCD_FD>");
+            int nLog = PlugInRunner.Log().Length;
+            try
+            {
+                runner.Run("buttonOK");
+            }
+            finally
+            {
+                File.Delete(Datei("TSRTRPlugin_Txt_1031.conf"));
+                File.Move(Datei("Txt.bak"), Datei("TSRTRPlugin_Txt_1031.conf"));
+            }
+            StringAssert.StartsWith("Warning: Error writing Database Value!", (string)runner.m_alMeldungen[0]);
+            Assert.AreEqual("Wand", runner.Para("Stufe2Text").Value);
+            Assert.AreEqual(10, runner.Para("Sendezyklus").Value);
+            StringAssert.Contains("ParameterValue schreiben erneut fehlgeschlagen, Name: Sendezyklus Value: 10", PlugInRunner.Log().Substring(nLog));
+        }
+
+        [Test]
         public void DatenbankpruefungMeldetFehlendeParameterUndXmlDump()
         {
             Conf("<CountDatabase id=\"True\" /><CheckDatabase id=\"True\" /><MakeXmlDump id=\"True\" /><BaseName id=\"TSRTRPlugin.dll\" />");
