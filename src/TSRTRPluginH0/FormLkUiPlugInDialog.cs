@@ -2894,7 +2894,7 @@ namespace ZALNOVIO.TSRTRPluginH0
 
                         gb.Dispose();
                     }
-                    else if (ctrl is PictureBox)
+                    else if (ctrl is PictureBox && ((PictureBox)ctrl).Image != null)
                     {
                        PictureBox pb = (PictureBox)ctrl;
                         int NumForWidth = 0;

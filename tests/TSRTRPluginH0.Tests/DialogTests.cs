@@ -148,6 +148,16 @@ namespace ZALNOVIO.TSRTRPluginH0.Tests
         }
 
         [Test]
+        public void BildzeileOhneBildBleibtLeer()
+        {
+            ((UIParameter)runner.Para("Bild").Parameter).DefaultValue = "";
+            string sBild = "";
+            runner.Run("buttonOK", d => sBild = PlugInRunner.Zeilen(d).Count + "|" + ((PictureBox)PlugInRunner.Zeilen(d)["Geräteansicht"]).Image);
+            Assert.AreEqual("2|", sBild);
+            Assert.AreEqual(0, runner.m_alMeldungen.Count);
+        }
+
+        [Test]
         public void AuswahlUndEingabenSchreibenDieGeraeteparameter()
         {
             string sVorher = "", sNachher = "";
