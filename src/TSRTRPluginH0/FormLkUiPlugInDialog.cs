@@ -747,7 +747,8 @@ namespace ZALNOVIO.TSRTRPluginH0
                     }                    
                     if(fFoundDefValue == true)
                     {
-                        // übergeordnete Knoten (bis zu sechs Ebenen)
+                        // übergeordnete Knoten (bis zu sechs Ebenen), Namen des Vorgängers verwerfen
+                        sNode1 = sNode2 = sNode3 = sNode4 = sNode5 = sNode6 = "";
                         IUIParameter uiParaP4 = uiCountPara.ParentParameter;
                         if (uiParaP4 != null)
                         {
