@@ -1574,6 +1574,7 @@ namespace ZALNOVIO.TSRTRPluginH0
                         // Helpbereich in Helpanzeige kopieren
                         richTextBoxHelp.Rtf = rtb.SelectedRtf;
                     }
+                    rtb.Dispose();
                 }
             }
             catch (System.Exception e)
