@@ -129,15 +129,15 @@ namespace ZALNOVIO.TSRTRPluginH0
             splitterHelp.MinSize = panelButtons.Height + 10;
 
             // Variable initialisieren
-            m_nHelpFileVerschachtelungstiefe = 3;
-            m_sHelpIdentifier = "#id";
-            m_sDefaultLCID = "1031";
+            m_nHelpFileVerschachtelungstiefe = LkUiKonstanten.nDefaultHelpFileVerschachtelungstiefe;
+            m_sHelpIdentifier = LkUiKonstanten.sDefaultHelpIdentifier;
+            m_sDefaultLCID = LkUiKonstanten.sDefaultDefaultLCID;
             m_sBaseName = System.IO.Path.GetDirectoryName(sTmp) + "\\TSRTRPlugin.dll";
 
-            m_fCountDatabase = false;
-            m_fCheckDatabase = false;
-            m_fMakeXmlDump = false;
-            m_fShowHelpIndex = false;
+            m_fCountDatabase = LkUiKonstanten.fDefaultCountDatabase;
+            m_fCheckDatabase = LkUiKonstanten.fDefaultCheckDatabase;
+            m_fMakeXmlDump = LkUiKonstanten.fDefaultMakeXmlDump;
+            m_fShowHelpIndex = LkUiKonstanten.fDefaultShowHelpIndex;
 
             // Konfigurationsdatei einlesen
             m_sConfFile = Path.ChangeExtension(sTmp, ".conf");
@@ -158,7 +158,7 @@ namespace ZALNOVIO.TSRTRPluginH0
                 // Unterelement "HelpIndex" mit Attribut "id" anlegen
                 XmlNode xmlUeberschNode = xmlDoc.CreateElement("HelpIndex");
                 XmlAttribute xmlUeberschAttrib = xmlDoc.CreateAttribute("id");
-                xmlUeberschAttrib.Value = Convert.ToString(false);
+                xmlUeberschAttrib.Value = Convert.ToString(LkUiKonstanten.fDefaultShowHelpIndex);
                 xmlUeberschNode.Attributes.Append(xmlUeberschAttrib);
                 xmlMainNode.AppendChild(xmlUeberschNode);               // Element als erstes Unterelement einhängen
     
@@ -511,7 +511,7 @@ namespace ZALNOVIO.TSRTRPluginH0
             {
                 if (((LkUiTagDataNode)_startNode.Tag)._fExamined == false)
                 {
-                    _startNode.Nodes.Add("DummyKnoten");
+                    _startNode.Nodes.Add(LkUiKonstanten.sDummyName);
                     Log_Info("Function " + (new StackFrame()).GetMethod().Name + "(...) Ende");
                     return true;
                 }
@@ -625,7 +625,7 @@ namespace ZALNOVIO.TSRTRPluginH0
             oRefUIParams = theProg.TopLevelParameters;
             oUIParams = theProg.UIParameters;
 
-            formStart.IncrementProgressBarStart(17);
+            formStart.IncrementProgressBarStart(LkUiKonstanten.nStepProgress);
 
             //**************************************************************************
             // alle DevParameter ermitteln und puffern
@@ -804,7 +804,7 @@ namespace ZALNOVIO.TSRTRPluginH0
             //**************************************************************************
             // alle DevCommunicationObjects ermitteln und puffern
             //**************************************************************************
-            formStart.IncrementProgressBarStart(17);
+            formStart.IncrementProgressBarStart(LkUiKonstanten.nStepProgress);
             Log_Info("Alle DeviceObjekte cachen Start");
             IDeviceCommunicationObjects oDeviceOjects = _theDevice.DeviceCommunicationObjects;
             int nCntDevOjects = oDeviceOjects.Count;
@@ -823,7 +823,7 @@ namespace ZALNOVIO.TSRTRPluginH0
             Log_Info(@"DeviceObjekte gefunden: " + m_alBufferDeviceObjects.Count);
             Log_Info("Alle DeviceObjekte cachen Ende");
 
-            formStart.IncrementProgressBarStart(17);
+            formStart.IncrementProgressBarStart(LkUiKonstanten.nStepProgress);
             devParams = _theDevice.DeviceParameters;
 
             //**************************************************************************
@@ -858,7 +858,7 @@ namespace ZALNOVIO.TSRTRPluginH0
             {
                 if (uiCountPara.IsPageParameter == true)
                 {
-                    if (uiCountPara.DisplayOrder == 10)
+                    if (uiCountPara.DisplayOrder == LkUiKonstanten.nDONPluginParaNode)
                     {
                         uiMainPara = uiCountPara;
                         foreach (IUIParameter UIPara in uiCountPara.DependentParameters)
@@ -868,22 +868,22 @@ namespace ZALNOVIO.TSRTRPluginH0
 
                             switch (UIPara.DisplayOrder)
                             {
-                                case 11: // WindowWidth
+                                case LkUiKonstanten.nDONWindowWidth: // WindowWidth
                                     lkUiPluginParameter.nWindowWidth = Convert.ToInt32(devPara.Value);
                                     break;
-                                case 12: // WindowHeight
+                                case LkUiKonstanten.nDONWindowHeight: // WindowHeight
                                     lkUiPluginParameter.nWindowHeight = Convert.ToInt32(devPara.Value);
                                     break;                                    
-                                case 13: // TreeRatio
+                                case LkUiKonstanten.nDONTreeRatio: // TreeRatio
                                     lkUiPluginParameter.nTreeRatio = Convert.ToInt32(devPara.Value);
                                     break;
-                                case 14: // ParameterRatio
+                                case LkUiKonstanten.nDONParameterRatio: // ParameterRatio
                                     lkUiPluginParameter.nParameterRatio = Convert.ToInt32(devPara.Value);
                                     break;
-                                case 15: // ParaNameRatio
+                                case LkUiKonstanten.nDONParaNameRatio: // ParaNameRatio
                                     lkUiPluginParameter.nParaNameRatio = Convert.ToInt32(devPara.Value);
                                     break;
-                                case 16: // ResizeParaColumns
+                                case LkUiKonstanten.nDONResizeParaColumns: // ResizeParaColumns
                                     int nResizeParaColumns = Convert.ToInt32(devPara.Value); 
                                     switch (nResizeParaColumns)
                                     {
@@ -901,13 +901,13 @@ namespace ZALNOVIO.TSRTRPluginH0
                                             break;
                                     }
                                     break;
-                                case 17: // MinNameColumnWidth
+                                case LkUiKonstanten.nDONMinNameColumnWidth: // MinNameColumnWidth
                                     lkUiPluginParameter.nMinNameColumnWidth = Convert.ToInt32(devPara.Value);
                                     break;
-                                case 18: // MinValueColumnWidth
+                                case LkUiKonstanten.nDONMinValueColumnWidth: // MinValueColumnWidth
                                     lkUiPluginParameter.nMinValueColumnWidth = Convert.ToInt32(devPara.Value);
                                     break;
-                                case 19: // WindowSizable
+                                case LkUiKonstanten.nDONWindowSizable: // WindowSizable
                                     int nWindowSizable = Convert.ToInt32(devPara.Value);
                                     switch (nWindowSizable)
                                     {
@@ -925,7 +925,7 @@ namespace ZALNOVIO.TSRTRPluginH0
                                             break;
                                     }
                                     break;       
-                                case 20: // TreeViewSizable
+                                case LkUiKonstanten.nDONTreeViewSizable: // TreeViewSizable
                                     int nTreeViewSizable = Convert.ToInt32(devPara.Value);
                                     switch (nTreeViewSizable)
                                     {
@@ -943,83 +943,83 @@ namespace ZALNOVIO.TSRTRPluginH0
                                             break;
                                     }
                                     break;       
-                                case 21: // NoParameterSelectText1
+                                case LkUiKonstanten.nDONTextNoParameter1: // NoParameterSelectText1
                                     sParaPath1 = Convert.ToString(UIPara.Description);
                                     fParaPath1 = true;
                                     break;
-                                case 22: // NoParameterSelectText2
+                                case LkUiKonstanten.nDONTextNoParameter2: // NoParameterSelectText2
                                     sParaPath2 = Convert.ToString(UIPara.Description);
                                     fParaPath2 = true;
                                     break;
-                                case 23: // Msg1Caption
+                                case LkUiKonstanten.nDonTextCapAssocWarn: // Msg1Caption
                                     String sMsg1Caption = Convert.ToString(UIPara.Description);
                                     lkUiPluginParameter.sCapAssocWarn = sMsg1Caption;
                                     break;
-                                case 24: // Msg1Text1
+                                case LkUiKonstanten.nDonTextMsgAssocWarn1: // Msg1Text1
                                     sParaPath3 = Convert.ToString(UIPara.Description);
                                     fParaPath3 = true;
                                     break;
-                                case 25: // Msg1Text2
+                                case LkUiKonstanten.nDonTextMsgAssocWarn2: // Msg1Text2
                                     sParaPath4 = Convert.ToString(UIPara.Description);
                                     fParaPath4 = true;
                                     break;                                        
-                                case 26: // ShowMsg1Text3
+                                case LkUiKonstanten.nDonTextMsgAssocWarn3: // ShowMsg1Text3
                                     sParaPath5 = Convert.ToString(UIPara.Description);
                                     fParaPath5 = true;
                                     break;
-                                case 27: // ResetMsg1Text4
+                                case LkUiKonstanten.nDonTextMsgAssocWarn4: // ResetMsg1Text4
                                     sParaPath6 = Convert.ToString(UIPara.Description);
                                     fParaPath6 = true;
                                     break;
-                                case 34: // Msg2Caption
+                                case LkUiKonstanten.nDonTextCapResetWarn: // Msg2Caption
                                     String sMsg2Caption = Convert.ToString(UIPara.Description);
                                     lkUiPluginParameter.sCapResetWarn = sMsg2Caption;
                                     break;
-                                case 28: // Msg2Text1
+                                case LkUiKonstanten.nDonTextMsgResetWarn1: // Msg2Text1
                                     sParaPath7 = Convert.ToString(UIPara.Description);
                                     fParaPath7 = true;
                                     break;
-                                case 29: // Msg2Text2
+                                case LkUiKonstanten.nDonTextMsgResetWarn2: // Msg2Text2
                                     sParaPath8 = Convert.ToString(UIPara.Description);
                                     fParaPath8 = true;
                                     break;                                        
-                                case 30: // Msg2Text3
+                                case LkUiKonstanten.nDonTextMsgResetWarn3: // Msg2Text3
                                     sParaPath9 = Convert.ToString(UIPara.Description);
                                     fParaPath9 = true;
                                     break;
-                                case 31: // Msg2Text4
+                                case LkUiKonstanten.nDonTextMsgResetWarn4: // Msg2Text4
                                     sParaPath10 = Convert.ToString(UIPara.Description);
                                     fParaPath10 = true;
                                     break;                                        
-                                case 32: // ShowMsg2Text5
+                                case LkUiKonstanten.nDonTextMsgResetWarn5: // ShowMsg2Text5
                                     sParaPath11 = Convert.ToString(UIPara.Description);
                                     fParaPath11 = true;
                                     break;
-                                case 33: // ResetMsg2Text6
+                                case LkUiKonstanten.nDonTextMsgResetWarn6: // ResetMsg2Text6
                                     sParaPath12 = Convert.ToString(UIPara.Description);
                                     fParaPath12 = true;
                                     break;
-                                case 35: // ButtonTextOK
+                                case LkUiKonstanten.nDonTextBtnOK: // ButtonTextOK
                                     String sButtonTextOk = Convert.ToString(UIPara.Description);
                                     lkUiPluginParameter.sBtnOK = sButtonTextOk;
                                     break;
-                                case 36: // ButtonTextCancel
+                                case LkUiKonstanten.nDonTextBtnCancel: // ButtonTextCancel
                                     String sButtonTextCancel = Convert.ToString(UIPara.Description);
                                     lkUiPluginParameter.sBtnCancel = sButtonTextCancel;
                                     break;
-                                case 37: // ButtonTextReset
+                                case LkUiKonstanten.nDonTextBtnReset: // ButtonTextReset
                                     String sButtonTextReset = Convert.ToString(UIPara.Description);
                                     lkUiPluginParameter.sBtnReset = sButtonTextReset;
                                     break;
-                                case 38: // ButtonTextHelp
+                                case LkUiKonstanten.nDonTextBtnHelp: // ButtonTextHelp
                                     String sButtonTextHelp = Convert.ToString(UIPara.Description);
                                     lkUiPluginParameter.sBtnHelp = sButtonTextHelp;
                                     break;
-                                case 40: // MessageInvalidValue
+                                case LkUiKonstanten.nDonTextInvalidValue: // MessageInvalidValue
                                     String sMessageInvalidValue = Convert.ToString(UIPara.Description);
                                     lkUiPluginParameter.sMsgInvalidValue = sMessageInvalidValue;
                                     break;
-                                case 39: // PlugInInit
+                                case LkUiKonstanten.nDonPlugInInit: // PlugInInit
                                     int nPlugInInit = Convert.ToInt32(devPara.Value); 
                                     switch (nPlugInInit)
                                     {
@@ -1069,14 +1069,14 @@ namespace ZALNOVIO.TSRTRPluginH0
 
             nMaxImageIndex = imageListNodes.Images.Count - 1;
 
-            formStart.IncrementProgressBarStart(17);
+            formStart.IncrementProgressBarStart(LkUiKonstanten.nStepProgress);
 
             int nImageIndex = 0;
             foreach (IUIParameter uiTop in oRefUIParams)
             {
                 if (uiTop.IsPageParameter == true)
                 {
-                    if (uiTop.DisplayOrder == 100)
+                    if (uiTop.DisplayOrder == LkUiKonstanten.nDONRootNode)
                     {
                         m_UIRootPara = uiTop;
                         Log_Info("Rootknoten gefunden Name: " + uiTop.Name + " DON: " + Convert.ToString(uiTop.DisplayOrder));
@@ -1093,7 +1093,7 @@ namespace ZALNOVIO.TSRTRPluginH0
                         m_rootNode.SelectedImageIndex = nImageIndex;
                         treeViewParameter.Nodes.Add(m_rootNode);
                         nCountNodes ++;
-                        formStart.IncrementProgressBarStart(17);
+                        formStart.IncrementProgressBarStart(LkUiKonstanten.nStepProgress);
                         BuildTree(uiTop, m_rootNode, oUIParams, 1);
                         if (m_rootNode != null)
                         {
@@ -1176,7 +1176,7 @@ namespace ZALNOVIO.TSRTRPluginH0
 
             if (this.ReadDatabase() == true)
             {
-                formStart.IncrementProgressBarStart(17);
+                formStart.IncrementProgressBarStart(LkUiKonstanten.nStepProgress);
 
                 // Aussehen des Dialoges gemäß Einstellung einrichten
                 this.Text = formStart.m_sVersion;
@@ -1603,7 +1603,7 @@ namespace ZALNOVIO.TSRTRPluginH0
             pan.BackColor = System.Drawing.SystemColors.Control;
             pan.BorderStyle = BorderStyle.Fixed3D;
             pan.Dock = DockStyle.Top;
-            pan.Size = new Size(20, _nHeight);
+            pan.Size = new Size(LkUiKonstanten.TablePanelWidth, _nHeight);
 
             switch (_ePanelPos)
             {
@@ -1688,7 +1688,7 @@ namespace ZALNOVIO.TSRTRPluginH0
             lb.BackColor = System.Drawing.SystemColors.Control;
             lb.BorderStyle = BorderStyle.Fixed3D;
             lb.Dock = DockStyle.Top;
-            lb.Size = new Size(20, _nHeight);
+            lb.Size = new Size(LkUiKonstanten.TableLabelWidth, _nHeight);
             lb.TextAlign = ContentAlignment.MiddleLeft;
             lb.Tag = null;
 
@@ -1775,11 +1775,11 @@ namespace ZALNOVIO.TSRTRPluginH0
                 case EtecBaseType.etcNumber:
                 case EtecBaseType.etcString:
                     {
-                        int nMinimum = Math.Min(parameterType.Name.Length, "Type_LFloat".Length);
+                        int nMinimum = Math.Min(parameterType.Name.Length, LkUiKonstanten.sNameLFloatPara.Length);
                         String sCheckParaType = parameterType.Name.Substring(0, nMinimum);
                         switch (sCheckParaType)
                         {
-                            case "Type_LFloat":
+                            case LkUiKonstanten.sNameLFloatPara:
                             Union_Int32_float    unValue = new Union_Int32_float();
                                 unValue.n32 = Convert.ToInt32(_parameter.Value);
                                 tb.Text = String.Format("{0:F5}", unValue.f32);
@@ -1861,11 +1861,11 @@ namespace ZALNOVIO.TSRTRPluginH0
                 case EtecBaseType.etcNumber:
                 case EtecBaseType.etcString:
                     {
-                        int nMinimum = Math.Min(parameterType.Name.Length, "Type_LFloat".Length);
+                        int nMinimum = Math.Min(parameterType.Name.Length, LkUiKonstanten.sNameLFloatPara.Length);
                         String sCheckParaType = parameterType.Name.Substring(0, nMinimum);
                         switch (sCheckParaType)
                         {
-                            case "Type_LFloat":
+                            case LkUiKonstanten.sNameLFloatPara:
                                 Union_Int32_float unValue = new Union_Int32_float();
                                 Union_Int32_float unMinValue = new Union_Int32_float();
                                 Union_Int32_float unMaxValue = new Union_Int32_float();
@@ -2492,8 +2492,8 @@ namespace ZALNOVIO.TSRTRPluginH0
         public bool CreateHeadLine(ref IDeviceParameter _parameter)
         {
             Log_Info("Function " + (new StackFrame()).GetMethod().Name + "(...) Start");
-            CreateLabel(LkPanelPosition.ppValues, 20, "");
-            CreateLabel(LkPanelPosition.ppNames, 20, _parameter);
+            CreateLabel(LkPanelPosition.ppValues, LkUiKonstanten.TableLabelHeight, "");
+            CreateLabel(LkPanelPosition.ppNames, LkUiKonstanten.TableLabelHeight, _parameter);
             Log_Info("Function " + (new StackFrame()).GetMethod().Name + "(...) Ende");
 
             return true;
@@ -2571,11 +2571,11 @@ namespace ZALNOVIO.TSRTRPluginH0
                 case EtecBaseType.etcString:
                     {
                         ParameterType parameterTypeInt = _parameter.Parameter.ParameterType;
-                        int nMinimum = Math.Min(parameterTypeInt.Name.Length, "Type_LFloat".Length);
+                        int nMinimum = Math.Min(parameterTypeInt.Name.Length, LkUiKonstanten.sNameLFloatPara.Length);
                         String sCheckParaType = parameterTypeInt.Name.Substring(0, nMinimum);
                         switch (sCheckParaType)
                         {
-                            case "Type_LFloat":
+                            case LkUiKonstanten.sNameLFloatPara:
                                 // Textbox erlauben
                                 CreateTextBoxLine(ref _parameter, _nIndex);
                                 break;
@@ -2713,7 +2713,7 @@ namespace ZALNOVIO.TSRTRPluginH0
 
                 if (uiPara.IsPageParameter == false)
                 {
-                    if (((IParameterType)uiPara.ParameterType).Name != "HelpPara")
+                    if (((IParameterType)uiPara.ParameterType).Name != LkUiKonstanten.sNameHelpPara)
                     {
                         sUIParaPath = uiPara.get_Path(_UIParams);
                         IDeviceParameter devPara = GetDeviceParameterFromPath(sUIParaPath, _DevParams);
@@ -2829,10 +2829,10 @@ namespace ZALNOVIO.TSRTRPluginH0
                 // Unterscheidung der verschiedenen Parametertypen (-> HeadLine, text vs. combobox, etc.)
                 switch (uiPara.ParameterType.Name)
                 {
-                    case "Headline":
+                    case LkUiKonstanten.sNameHeader:
                         CreateHeadLine(ref devPara);
                         break;
-                    case "Pictureline":
+                    case LkUiKonstanten.sNamePicture:
                         CreatePictureLine(ref devPara);
                         break;
                     default:
@@ -2869,7 +2869,7 @@ namespace ZALNOVIO.TSRTRPluginH0
                         foreach (String sLine in cb.Items)
                         {
                             sizef = g.MeasureString(sLine, cb.Font);
-                            Int32 NumForWidth = Convert.ToInt32(sizef.Width) + 24;
+                            Int32 NumForWidth = Convert.ToInt32(sizef.Width) + LkUiKonstanten.TableTextSizeBroadening;
 
                             nWidthPanelValues = Math.Max(nWidthPanelValues, NumForWidth);
                         }
@@ -2929,7 +2929,7 @@ namespace ZALNOVIO.TSRTRPluginH0
                     else
                     {
                         sizef = g.MeasureString(ctrl.Text, ctrl.Font);
-                        nWidthLabel = Convert.ToInt32(sizef.Width) + 24;
+                        nWidthLabel = Convert.ToInt32(sizef.Width) + LkUiKonstanten.TableTextSizeBroadening;
                         nWidthPanelValues = Math.Max(nWidthPanelValues, nWidthLabel);
                         nHeightCtrl = ctrl.Height;
                     }
@@ -2950,9 +2950,9 @@ namespace ZALNOVIO.TSRTRPluginH0
                     Graphics g = ctrl.CreateGraphics();
 
                     SizeF sizef = g.MeasureString(ctrl.Text, ctrl.Font);
-                    nWidthLabel = Convert.ToInt32(sizef.Width) + 24;
+                    nWidthLabel = Convert.ToInt32(sizef.Width) + LkUiKonstanten.TableTextSizeBroadening;
 
-                    if (nWidthLabel == 24)
+                    if (nWidthLabel == LkUiKonstanten.TableTextSizeBroadening)
                     {
                         nWidthLabel = 0;
                     }
@@ -3142,7 +3142,7 @@ namespace ZALNOVIO.TSRTRPluginH0
                 // Löschen des Platzhalterknotens(falls vorhanden)
                 if (e.Node.Nodes.Count == 1)
                 {
-                if (e.Node.Nodes[0].Text == "DummyKnoten")
+                if (e.Node.Nodes[0].Text == LkUiKonstanten.sDummyName)
                     {
                         e.Node.Nodes[0].Remove();
                     }
