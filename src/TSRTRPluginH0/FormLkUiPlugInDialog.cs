@@ -554,8 +554,7 @@ namespace ZALNOVIO.TSRTRPluginH0
                 Log_Info("Bearbeite Liste, Position: " + Convert.ToString(nCount));
                 Log_Info("Knoten in Liste Name: " + uiPara.Name + " DON: " + Convert.ToString(uiPara.DisplayOrder));
 
-                String tmpPathStr = uiPara.get_Path(oUIParams);
-                String uiParaPathStr = tmpPathStr;
+                String uiParaPathStr = uiPara.get_Path(oUIParams);
 
                 devPara = GetDeviceParameterFromPath(uiParaPathStr, devParams);
                 
@@ -567,7 +566,7 @@ namespace ZALNOVIO.TSRTRPluginH0
                         node = new TreeNode(uiPara.Description);
                         node.Tag = new LkUiTagDataNode(false, uiPara.UniqueNumber, uiPara.get_Path(_UIParams),uiPara.Name ,uiPara.Description); 
  
-                        if (((Object)uiPara.DefaultValue).Equals(System.DBNull.Value) == false)
+                        if (uiPara.DefaultValue.Equals(System.DBNull.Value) == false)
                         {
                             nImageIndex = Convert.ToInt32(uiPara.DefaultValue);
                             if (nImageIndex > nMaxImageIndex)
@@ -952,8 +951,7 @@ namespace ZALNOVIO.TSRTRPluginH0
                                     fParaPath2 = true;
                                     break;
                                 case LkUiKonstanten.nDonTextCapAssocWarn: // Msg1Caption
-                                    String sMsg1Caption = Convert.ToString(UIPara.Description);
-                                    lkUiPluginParameter.sCapAssocWarn = sMsg1Caption;
+                                    lkUiPluginParameter.sCapAssocWarn = Convert.ToString(UIPara.Description);
                                     break;
                                 case LkUiKonstanten.nDonTextMsgAssocWarn1: // Msg1Text1
                                     sParaPath3 = Convert.ToString(UIPara.Description);
@@ -972,8 +970,7 @@ namespace ZALNOVIO.TSRTRPluginH0
                                     fParaPath6 = true;
                                     break;
                                 case LkUiKonstanten.nDonTextCapResetWarn: // Msg2Caption
-                                    String sMsg2Caption = Convert.ToString(UIPara.Description);
-                                    lkUiPluginParameter.sCapResetWarn = sMsg2Caption;
+                                    lkUiPluginParameter.sCapResetWarn = Convert.ToString(UIPara.Description);
                                     break;
                                 case LkUiKonstanten.nDonTextMsgResetWarn1: // Msg2Text1
                                     sParaPath7 = Convert.ToString(UIPara.Description);
@@ -1000,24 +997,19 @@ namespace ZALNOVIO.TSRTRPluginH0
                                     fParaPath12 = true;
                                     break;
                                 case LkUiKonstanten.nDonTextBtnOK: // ButtonTextOK
-                                    String sButtonTextOk = Convert.ToString(UIPara.Description);
-                                    lkUiPluginParameter.sBtnOK = sButtonTextOk;
+                                    lkUiPluginParameter.sBtnOK = Convert.ToString(UIPara.Description);
                                     break;
                                 case LkUiKonstanten.nDonTextBtnCancel: // ButtonTextCancel
-                                    String sButtonTextCancel = Convert.ToString(UIPara.Description);
-                                    lkUiPluginParameter.sBtnCancel = sButtonTextCancel;
+                                    lkUiPluginParameter.sBtnCancel = Convert.ToString(UIPara.Description);
                                     break;
                                 case LkUiKonstanten.nDonTextBtnReset: // ButtonTextReset
-                                    String sButtonTextReset = Convert.ToString(UIPara.Description);
-                                    lkUiPluginParameter.sBtnReset = sButtonTextReset;
+                                    lkUiPluginParameter.sBtnReset = Convert.ToString(UIPara.Description);
                                     break;
                                 case LkUiKonstanten.nDonTextBtnHelp: // ButtonTextHelp
-                                    String sButtonTextHelp = Convert.ToString(UIPara.Description);
-                                    lkUiPluginParameter.sBtnHelp = sButtonTextHelp;
+                                    lkUiPluginParameter.sBtnHelp = Convert.ToString(UIPara.Description);
                                     break;
                                 case LkUiKonstanten.nDonTextInvalidValue: // MessageInvalidValue
-                                    String sMessageInvalidValue = Convert.ToString(UIPara.Description);
-                                    lkUiPluginParameter.sMsgInvalidValue = sMessageInvalidValue;
+                                    lkUiPluginParameter.sMsgInvalidValue = Convert.ToString(UIPara.Description);
                                     break;
                                 case LkUiKonstanten.nDonPlugInInit: // PlugInInit
                                     int nPlugInInit = Convert.ToInt32(devPara.Value); 
@@ -1197,9 +1189,7 @@ namespace ZALNOVIO.TSRTRPluginH0
                 
                 panelNames.Width = lkUiPluginParameter.nMinNameColumnWidth;
 
-                int tmp1 = panelParameters.Width - panelNames.Width;
-                int tmp2 = lkUiPluginParameter.nMinValueColumnWidth;
-                panelValues.Width = Math.Max(tmp1, tmp2);
+                panelValues.Width = Math.Max(panelParameters.Width - panelNames.Width, lkUiPluginParameter.nMinValueColumnWidth);
 
 
                 panelValues.Location = new Point(panelNames.Width, 0);
@@ -2067,7 +2057,6 @@ namespace ZALNOVIO.TSRTRPluginH0
             Log_Info("Function " + (new StackFrame()).GetMethod().Name + "(...) Start");
 
             ParameterType parameterType = _parameter.Parameter.ParameterType;
-            Object tmpObject;
             int nCountComboBoxItems = 0;
             Size sizeBorderPadding = new Size(0,0);
             Size sizeMaxDisp = new Size(0,0);
@@ -2091,17 +2080,16 @@ namespace ZALNOVIO.TSRTRPluginH0
             // Nummerisch-Enumerationstypen
             foreach (IParameterEnumValue enumValue in sortEnumValues)
             {
-                if (((Object)_parameter.Value).Equals(System.DBNull.Value) == false)
+                if (_parameter.Value.Equals(System.DBNull.Value) == false)
                 {
-                    tmpObject = enumValue.DisplayedValue;
                     Log_Info(enumValue.DisplayedValue);
-                    cb.Items.Add(tmpObject);
+                    cb.Items.Add(enumValue.DisplayedValue);
                     nCountComboBoxItems ++;
 
                     if (Convert.ToInt32(_parameter.Value) == enumValue.RealValue)
                     {
                         cb.Text = enumValue.DisplayedValue;
-                        cb.SelectedItem = tmpObject;
+                        cb.SelectedItem = enumValue.DisplayedValue;
                     }
                 }
                 else
@@ -2232,10 +2220,8 @@ namespace ZALNOVIO.TSRTRPluginH0
                                         {
                                             if (Convert.ToInt32(devParameter.Value) == enumValue2.RealValue)
                                             {
-                                                Object tmpObject;
-                                                tmpObject = enumValue2.DisplayedValue;
                                                 cb.Text = enumValue2.DisplayedValue;
-                                                cb.SelectedItem = tmpObject;
+                                                cb.SelectedItem = enumValue2.DisplayedValue;
                                             }
                                         }
 
@@ -2256,10 +2242,8 @@ namespace ZALNOVIO.TSRTRPluginH0
                                 {
                                     if (Convert.ToInt32(devParameter.Value) == enumValue2.RealValue)
                                     {
-                                        Object tmpObject;
-                                        tmpObject = enumValue2.DisplayedValue;
                                         cb.Text = enumValue2.DisplayedValue;
-                                        cb.SelectedItem = tmpObject;
+                                        cb.SelectedItem = enumValue2.DisplayedValue;
                                     }
                                 }
                                 break;
@@ -2301,7 +2285,7 @@ namespace ZALNOVIO.TSRTRPluginH0
             }
 
             String sMsg;
-            if (((Object)parameterType.MinimumValue).Equals(System.DBNull.Value) == false)
+            if (parameterType.MinimumValue.Equals(System.DBNull.Value) == false)
             {
                 nud.Minimum = Convert.ToDecimal(parameterType.MinimumValue);
             }
@@ -2317,7 +2301,7 @@ namespace ZALNOVIO.TSRTRPluginH0
                 nud.Minimum = Convert.ToDecimal(0);
             }
 
-            if (((Object)parameterType.MaximumValue).Equals(System.DBNull.Value) == false)
+            if (parameterType.MaximumValue.Equals(System.DBNull.Value) == false)
             {
                 nud.Maximum = Convert.ToDecimal(parameterType.MaximumValue);
             }
@@ -2333,7 +2317,7 @@ namespace ZALNOVIO.TSRTRPluginH0
                 nud.Maximum = Convert.ToDecimal(0);
             }
 
-            if (((Object)_parameter.Value).Equals(System.DBNull.Value) == false)
+            if (_parameter.Value.Equals(System.DBNull.Value) == false)
             {
                 nud.Value = Convert.ToDecimal(_parameter.Value);
             }
@@ -2421,7 +2405,7 @@ namespace ZALNOVIO.TSRTRPluginH0
                                                 + ex.Message
                                                 , "Warning", MessageBoxButtons.OK, MessageBoxIcon.Error);
 
-                                if (((Object)devParameter.Value).Equals(System.DBNull.Value) == false)
+                                if (devParameter.Value.Equals(System.DBNull.Value) == false)
                                 {
                                     nud.Value = Convert.ToDecimal(devParameter.Value);
                                 }
@@ -2447,7 +2431,7 @@ namespace ZALNOVIO.TSRTRPluginH0
                         break;
                     case DialogResult.No:
                         Log_Info("Verbundene Objekte vorhanden und löschen nicht erlaubt");
-                        if (((Object)devParameter.Value).Equals(System.DBNull.Value) == false)
+                        if (devParameter.Value.Equals(System.DBNull.Value) == false)
                         {
                             // Wert in DB vorhanden
                             nud.Value = Convert.ToDecimal(devParameter.Value);
@@ -2648,7 +2632,7 @@ namespace ZALNOVIO.TSRTRPluginH0
                 }
                 catch (System.OutOfMemoryException)
                 {
-                    image = (Image)imageListNodes.Images[0];
+                    image = imageListNodes.Images[0];
                     String sMsg = "Unable to load picture\r\n\r\n"
                         + path + "\\" + _sName
                         + "\r\n\r\nWrong type?";
@@ -2656,7 +2640,7 @@ namespace ZALNOVIO.TSRTRPluginH0
                 }
                 catch (System.IO.FileNotFoundException e)
                 {
-                    image = (Image)imageListNodes.Images[0];
+                    image = imageListNodes.Images[0];
                     String sMsg = "Unable to load picture\r\n\r\n"
                                   + e.Message;
                     MessageBox.Show(sMsg, "Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning);
@@ -2713,7 +2697,7 @@ namespace ZALNOVIO.TSRTRPluginH0
 
                 if (uiPara.IsPageParameter == false)
                 {
-                    if (((IParameterType)uiPara.ParameterType).Name != LkUiKonstanten.sNameHelpPara)
+                    if (uiPara.ParameterType.Name != LkUiKonstanten.sNameHelpPara)
                     {
                         sUIParaPath = uiPara.get_Path(_UIParams);
                         IDeviceParameter devPara = GetDeviceParameterFromPath(sUIParaPath, _DevParams);
@@ -2861,8 +2845,7 @@ namespace ZALNOVIO.TSRTRPluginH0
 
                     if (ctrl is ComboBox)
                     {
-                        ComboBox cb = new ComboBox();
-                        cb = (ComboBox)ctrl;
+                        ComboBox cb = (ComboBox)ctrl;
                         Graphics gb = cb.CreateGraphics();
 
                         // ComboBox: alle Einträge prüfen, breitester bestimmt die Breite
@@ -2965,13 +2948,9 @@ namespace ZALNOVIO.TSRTRPluginH0
             }
 
             // Breite des Panels Names setzen
-            int nMinW1;
-            nMinW1 = lkUiPluginParameter.nMinNameColumnWidth;
-            panelNames.Width = Math.Max(nWidthPanelNames, nMinW1);
+            panelNames.Width = Math.Max(nWidthPanelNames, lkUiPluginParameter.nMinNameColumnWidth);
             // Breite des Panels Values setzen
-            int nMinW2;
-            nMinW2 = lkUiPluginParameter.nMinValueColumnWidth;
-            panelValues.Width = Math.Max(nWidthPanelValues, nMinW2);
+            panelValues.Width = Math.Max(nWidthPanelValues, lkUiPluginParameter.nMinValueColumnWidth);
 
             Log_Info("panelValues.Width = " + panelValues.Width);
                    
@@ -3389,7 +3368,7 @@ namespace ZALNOVIO.TSRTRPluginH0
                     
                     IUIParameter uiPara = devPara.Parameter;
 
-                    if (((Object)devPara.Value).Equals(uiPara.DefaultValue) == false)
+                    if (devPara.Value.Equals(uiPara.DefaultValue) == false)
                     {
                         Log_Info("Wert:    " + devPara.Value);
                         Log_Info("Default: " + uiPara.DefaultValue);
@@ -3404,7 +3383,7 @@ namespace ZALNOVIO.TSRTRPluginH0
                         {
                             string sTmp;
                             sTmp = "";
-                            if (((Object)uiPara.DefaultValue).Equals(System.DBNull.Value) == false)
+                            if (uiPara.DefaultValue.Equals(System.DBNull.Value) == false)
                             {
                                 sTmp = (string) uiPara.DefaultValue;
                                 devPara.Value = sTmp;
@@ -3463,8 +3442,6 @@ namespace ZALNOVIO.TSRTRPluginH0
         {
             Log_Info("Function " + (new StackFrame()).GetMethod().Name + "(...) Start");
 
-            String sTmp = this.GetType().Assembly.Location;
-
             uint Ets3Language = Ets3Helper.CurrentRunningEts3Language;
             String sHelpFile = System.IO.Path.GetDirectoryName(m_sBaseName) + "\\" + System.IO.Path.GetFileNameWithoutExtension(m_sBaseName);
             sHelpFile = sHelpFile + "_" + Ets3Language.ToString() + ".chm";
@@ -3503,8 +3480,6 @@ namespace ZALNOVIO.TSRTRPluginH0
             bool fCOMException = false;
 
             // Pfad für Txtdatei zusammensetzen aus DLL-Name und aktueller Programmsprache
-            String sTmp = this.GetType().Assembly.Location;
-
             uint Ets3Language = Ets3Helper.CurrentRunningEts3Language;
             
             String sPathTxtFile = System.IO.Path.GetDirectoryName(m_sBaseName) + "\\" + System.IO.Path.GetFileNameWithoutExtension(m_sBaseName);
