@@ -829,30 +829,30 @@ namespace ZALNOVIO.TSRTRPluginH0
             // Einstellungen des Plugins aus den Parametern der Seite mit DON 10 lesen
             //**************************************************************************
             String sParaPath = "";
-            String sParaPath1 = "";
-            String sParaPath2 = "";
-            String sParaPath3 = "";
-            String sParaPath4 = "";
-            String sParaPath5 = "";
-            String sParaPath6 = "";
-            String sParaPath7 = "";
-            String sParaPath8 = "";
-            String sParaPath9 = "";
-            String sParaPath10 = "";
-            String sParaPath11 = "";
-            String sParaPath12 = "";
-            bool fParaPath1 = false;
-            bool fParaPath2 = false;
-            bool fParaPath3 = false;
-            bool fParaPath4 = false;
-            bool fParaPath5 = false;
-            bool fParaPath6 = false;
-            bool fParaPath7 = false;
-            bool fParaPath8 = false;
-            bool fParaPath9 = false;
-            bool fParaPath10 = false;
-            bool fParaPath11 = false;
-            bool fParaPath12 = false;
+            String sTextNoParameter1 = "";
+            String sTextNoParameter2 = "";
+            String sTextMsgAssocWarn1 = "";
+            String sTextMsgAssocWarn2 = "";
+            String sTextMsgAssocWarn3 = "";
+            String sTextMsgAssocWarn4 = "";
+            String sTextMsgResetWarn1 = "";
+            String sTextMsgResetWarn2 = "";
+            String sTextMsgResetWarn3 = "";
+            String sTextMsgResetWarn4 = "";
+            String sTextMsgResetWarn5 = "";
+            String sTextMsgResetWarn6 = "";
+            bool fTextNoParameter1 = false;
+            bool fTextNoParameter2 = false;
+            bool fTextMsgAssocWarn1 = false;
+            bool fTextMsgAssocWarn2 = false;
+            bool fTextMsgAssocWarn3 = false;
+            bool fTextMsgAssocWarn4 = false;
+            bool fTextMsgResetWarn1 = false;
+            bool fTextMsgResetWarn2 = false;
+            bool fTextMsgResetWarn3 = false;
+            bool fTextMsgResetWarn4 = false;
+            bool fTextMsgResetWarn5 = false;
+            bool fTextMsgResetWarn6 = false;
             foreach (IUIParameter uiCountPara in oRefUIParams)
             {
                 if (uiCountPara.IsPageParameter == true)
@@ -943,58 +943,58 @@ namespace ZALNOVIO.TSRTRPluginH0
                                     }
                                     break;       
                                 case LkUiKonstanten.nDONTextNoParameter1: // NoParameterSelectText1
-                                    sParaPath1 = Convert.ToString(UIPara.Description);
-                                    fParaPath1 = true;
+                                    sTextNoParameter1 = Convert.ToString(UIPara.Description);
+                                    fTextNoParameter1 = true;
                                     break;
                                 case LkUiKonstanten.nDONTextNoParameter2: // NoParameterSelectText2
-                                    sParaPath2 = Convert.ToString(UIPara.Description);
-                                    fParaPath2 = true;
+                                    sTextNoParameter2 = Convert.ToString(UIPara.Description);
+                                    fTextNoParameter2 = true;
                                     break;
                                 case LkUiKonstanten.nDonTextCapAssocWarn: // Msg1Caption
                                     lkUiPluginParameter.sCapAssocWarn = Convert.ToString(UIPara.Description);
                                     break;
                                 case LkUiKonstanten.nDonTextMsgAssocWarn1: // Msg1Text1
-                                    sParaPath3 = Convert.ToString(UIPara.Description);
-                                    fParaPath3 = true;
+                                    sTextMsgAssocWarn1 = Convert.ToString(UIPara.Description);
+                                    fTextMsgAssocWarn1 = true;
                                     break;
                                 case LkUiKonstanten.nDonTextMsgAssocWarn2: // Msg1Text2
-                                    sParaPath4 = Convert.ToString(UIPara.Description);
-                                    fParaPath4 = true;
+                                    sTextMsgAssocWarn2 = Convert.ToString(UIPara.Description);
+                                    fTextMsgAssocWarn2 = true;
                                     break;                                        
                                 case LkUiKonstanten.nDonTextMsgAssocWarn3: // ShowMsg1Text3
-                                    sParaPath5 = Convert.ToString(UIPara.Description);
-                                    fParaPath5 = true;
+                                    sTextMsgAssocWarn3 = Convert.ToString(UIPara.Description);
+                                    fTextMsgAssocWarn3 = true;
                                     break;
                                 case LkUiKonstanten.nDonTextMsgAssocWarn4: // ResetMsg1Text4
-                                    sParaPath6 = Convert.ToString(UIPara.Description);
-                                    fParaPath6 = true;
+                                    sTextMsgAssocWarn4 = Convert.ToString(UIPara.Description);
+                                    fTextMsgAssocWarn4 = true;
                                     break;
                                 case LkUiKonstanten.nDonTextCapResetWarn: // Msg2Caption
                                     lkUiPluginParameter.sCapResetWarn = Convert.ToString(UIPara.Description);
                                     break;
                                 case LkUiKonstanten.nDonTextMsgResetWarn1: // Msg2Text1
-                                    sParaPath7 = Convert.ToString(UIPara.Description);
-                                    fParaPath7 = true;
+                                    sTextMsgResetWarn1 = Convert.ToString(UIPara.Description);
+                                    fTextMsgResetWarn1 = true;
                                     break;
                                 case LkUiKonstanten.nDonTextMsgResetWarn2: // Msg2Text2
-                                    sParaPath8 = Convert.ToString(UIPara.Description);
-                                    fParaPath8 = true;
+                                    sTextMsgResetWarn2 = Convert.ToString(UIPara.Description);
+                                    fTextMsgResetWarn2 = true;
                                     break;                                        
                                 case LkUiKonstanten.nDonTextMsgResetWarn3: // Msg2Text3
-                                    sParaPath9 = Convert.ToString(UIPara.Description);
-                                    fParaPath9 = true;
+                                    sTextMsgResetWarn3 = Convert.ToString(UIPara.Description);
+                                    fTextMsgResetWarn3 = true;
                                     break;
                                 case LkUiKonstanten.nDonTextMsgResetWarn4: // Msg2Text4
-                                    sParaPath10 = Convert.ToString(UIPara.Description);
-                                    fParaPath10 = true;
+                                    sTextMsgResetWarn4 = Convert.ToString(UIPara.Description);
+                                    fTextMsgResetWarn4 = true;
                                     break;                                        
                                 case LkUiKonstanten.nDonTextMsgResetWarn5: // ShowMsg2Text5
-                                    sParaPath11 = Convert.ToString(UIPara.Description);
-                                    fParaPath11 = true;
+                                    sTextMsgResetWarn5 = Convert.ToString(UIPara.Description);
+                                    fTextMsgResetWarn5 = true;
                                     break;
                                 case LkUiKonstanten.nDonTextMsgResetWarn6: // ResetMsg2Text6
-                                    sParaPath12 = Convert.ToString(UIPara.Description);
-                                    fParaPath12 = true;
+                                    sTextMsgResetWarn6 = Convert.ToString(UIPara.Description);
+                                    fTextMsgResetWarn6 = true;
                                     break;
                                 case LkUiKonstanten.nDonTextBtnOK: // ButtonTextOK
                                     lkUiPluginParameter.sBtnOK = Convert.ToString(UIPara.Description);
@@ -1036,17 +1036,17 @@ namespace ZALNOVIO.TSRTRPluginH0
                     }
                 }
             }
-            if (fParaPath1 == true && fParaPath2 == true)
+            if (fTextNoParameter1 == true && fTextNoParameter2 == true)
             {
-                lkUiPluginParameter.sNoParameter = sParaPath1 + " " + sParaPath2;
+                lkUiPluginParameter.sNoParameter = sTextNoParameter1 + " " + sTextNoParameter2;
             }
-            if (fParaPath3 == true && fParaPath4 == true && fParaPath5 == true && fParaPath6 == true)
+            if (fTextMsgAssocWarn1 == true && fTextMsgAssocWarn2 == true && fTextMsgAssocWarn3 == true && fTextMsgAssocWarn4 == true)
             {
-                lkUiPluginParameter.sMsgAssocWarn = sParaPath3 + " " + sParaPath4 + " " + sParaPath5 + " " + sParaPath6;
+                lkUiPluginParameter.sMsgAssocWarn = sTextMsgAssocWarn1 + " " + sTextMsgAssocWarn2 + " " + sTextMsgAssocWarn3 + " " + sTextMsgAssocWarn4;
             }
-            if (fParaPath7 == true && fParaPath8 == true && fParaPath9 == true &&  fParaPath10 == true && fParaPath11 == true && fParaPath12 == true)
+            if (fTextMsgResetWarn1 == true && fTextMsgResetWarn2 == true && fTextMsgResetWarn3 == true &&  fTextMsgResetWarn4 == true && fTextMsgResetWarn5 == true && fTextMsgResetWarn6 == true)
             {
-                lkUiPluginParameter.sMsgResetWarn = sParaPath7 + " " + sParaPath8 + " " + sParaPath9 + " " + sParaPath10 + " " + sParaPath11 + " " + sParaPath12;
+                lkUiPluginParameter.sMsgResetWarn = sTextMsgResetWarn1 + " " + sTextMsgResetWarn2 + " " + sTextMsgResetWarn3 + " " + sTextMsgResetWarn4 + " " + sTextMsgResetWarn5 + " " + sTextMsgResetWarn6;
             }
 
 
@@ -2593,12 +2593,12 @@ namespace ZALNOVIO.TSRTRPluginH0
         public bool CreatePictureLine(ref IDeviceParameter _parameter)
         {
             Log_Info("Function " + (new StackFrame()).GetMethod().Name + "(...) Start");
-            PictureBox TextBox = CreatePictureBox(LkPanelPosition.ppValues,Convert.ToString(_parameter.Parameter.DefaultValue));
-            Graphics g = TextBox.CreateGraphics();
+            PictureBox pictBox = CreatePictureBox(LkPanelPosition.ppValues,Convert.ToString(_parameter.Parameter.DefaultValue));
+            Graphics g = pictBox.CreateGraphics();
             Log_Info("PictureBox DpiX: " + g.DpiX);
             Log_Info("PictureBox DpiY: " + g.DpiY);
             g.Dispose();
-            CreateLabel(LkPanelPosition.ppNames, TextBox.Height, _parameter);
+            CreateLabel(LkPanelPosition.ppNames, pictBox.Height, _parameter);
             Log_Info("Function " + (new StackFrame()).GetMethod().Name + "(...) Ende");
             return true;
         }
@@ -2887,14 +2887,14 @@ namespace ZALNOVIO.TSRTRPluginH0
                         {
                             // Workaround für falsch skalierte Picturebox
                             Log_Info("Workaround für Picturebox");
-                            float faOffsetOriginX = -6.0F;
-                            float faOffsetOriginY = 3.0F;
-                            float afPicBoxWidthNeededAutoPadding = pb.Image.Width  * 96 / g.DpiX;
-                            float afPicBoxHeightNeededAutoPadding = pb.Image.Height * 96 / g.DpiX;
-                            float fSerfPicBoxSize1 = afPicBoxWidthNeededAutoPadding + faOffsetOriginX + 4.0F;
-                            float fSerfPicBoxSize2 = afPicBoxHeightNeededAutoPadding + faOffsetOriginY + 4.0F;
-                            NumForWidth = Convert.ToInt32(fSerfPicBoxSize1);
-                            nHeightCtrl = Convert.ToInt32(fSerfPicBoxSize2);
+                            float fOffsetOriginX = -6.0F;
+                            float fOffsetOriginY = 3.0F;
+                            float fPicBoxWidthNeededAutoPadding = pb.Image.Width  * 96 / g.DpiX;
+                            float fPicBoxHeightNeededAutoPadding = pb.Image.Height * 96 / g.DpiX;
+                            float fPicBoxWidth = fPicBoxWidthNeededAutoPadding + fOffsetOriginX + 4.0F;
+                            float fPicBoxHeight = fPicBoxHeightNeededAutoPadding + fOffsetOriginY + 4.0F;
+                            NumForWidth = Convert.ToInt32(fPicBoxWidth);
+                            nHeightCtrl = Convert.ToInt32(fPicBoxHeight);
                             ctrl.Height = nHeightCtrl;
                         }
                         else
