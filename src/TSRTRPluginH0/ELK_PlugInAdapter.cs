@@ -119,8 +119,7 @@ namespace ZALNOVIO.TSRTRPluginH0
 
                
                 DialogResult myDlgResult = myDlg.StartForThisDevice(_theDevice);
-                int result = 0;
-                result = unchecked((int)0x80004004);
+                int result = unchecked((int)0x80004004);
 
                 switch (myDlgResult)
                 {
